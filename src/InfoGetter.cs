@@ -33,7 +33,7 @@ namespace HLSLBluePlanet {
 
 		private void LoadSavedInfo() {
 			if ( File.Exists( tempFilePath ) ) {
-				var fs = new FileStream( tempFilePath, FileMode.Open ) ;
+				var fs = new FileStream( tempFilePath, FileMode.Open, FileAccess.Read ) ;
 
 				try {
 					var reader = new BinaryReader( fs ) ;
@@ -52,15 +52,17 @@ namespace HLSLBluePlanet {
 					}
 				} catch ( IOException e ) {
 					MessageBox.Show( "Error during file loading (\"" + e.Message + "\"). Settings will not be loaded." ) ;
+				} finally {
+					fs.Close() ;
+					fs = null ;
 				}
-				fs.Close() ;
-				fs = null ;
 			}
 		}
 		private void SaveInfo() {
-			var fs = new FileStream( tempFilePath, FileMode.Create ) ;
+			FileStream fs = null ;
 
 			try {
+				fs = new FileStream( tempFilePath, FileMode.Create ) ;
 				var writer = new BinaryWriter( fs ) ;
 				writer.Write( fileHeader ) ;
 				writer.Write( _settings.betaKey ?? String.Empty ) ;
@@ -73,9 +75,10 @@ namespace HLSLBluePlanet {
 				writer.Flush() ;
 			} catch ( IOException e ) {
 				MessageBox.Show( "Error during file saving (\"" + e.Message + "\"). Settings will not be saved." ) ;
+			} finally {
+				if ( fs != null ) { fs.Close() ; }
+				fs = null ;
 			}
-			fs.Close() ;
-			fs = null ;
 		}
 		private void RecordInfo() {
 			_settings = new Settings() ;

@@ -278,7 +278,7 @@ namespace HLSLBluePlanet
                 clouds.RotateY((5.0f/2000.0f) * elapsed);
 
                 marsAlpha += (1.0f/200.0f) * elapsed;
-                marsBeta = (float)Math.Cos(math.Deg2Rad(marsBeta)) * 23;
+                marsBeta = (float)Math.Cos(math.Deg2Rad(marsAlpha)) * 23;
                 // The Moon circles the origin at radius 1506. cameraPosition holds the Moon's
                 // position, not the camera's, and is reused below as the orbit or look-at centre.
                 cameraPosition = math.MoveAroundPoint(new TV_3DVECTOR(0, 0, 0), 1506.0f, marsAlpha, marsBeta);

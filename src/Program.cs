@@ -254,7 +254,7 @@ namespace HLSLBluePlanet
             float alpha = 0, beta = 0, distance = 250.0f, distanceMax = 4.0f;
             int white = globals.RGBA(0.5f, 0.5f, 0.4875f, 1f);
 
-            float marsAlpha = 0, marsBeta = 0;
+            float moonAlpha = 0, moonBeta = 0;
 
             ORBITING_POINT targetOrbitingBody = ORBITING_POINT.EARTH;
             LOOKAT_POINT targetLookAtBody = LOOKAT_POINT.CURRENT_BODY;
@@ -277,11 +277,11 @@ namespace HLSLBluePlanet
                 earth.RotateY((5.0f/2000.0f) * elapsed);
                 clouds.RotateY((5.0f/2000.0f) * elapsed);
 
-                marsAlpha += (1.0f/200.0f) * elapsed;
-                marsBeta = (float)Math.Cos(math.Deg2Rad(marsAlpha)) * 23;
+                moonAlpha += (1.0f/200.0f) * elapsed;
+                moonBeta = (float)Math.Cos(math.Deg2Rad(moonAlpha)) * 23;
                 // The Moon circles the origin at radius 1506. cameraPosition holds the Moon's
                 // position, not the camera's, and is reused below as the orbit or look-at centre.
-                cameraPosition = math.MoveAroundPoint(new TV_3DVECTOR(0, 0, 0), 1506.0f, marsAlpha, marsBeta);
+                cameraPosition = math.MoveAroundPoint(new TV_3DVECTOR(0, 0, 0), 1506.0f, moonAlpha, moonBeta);
                 moon.SetPosition(cameraPosition.x, cameraPosition.y, cameraPosition.z);
                 // Turns the Moon toward the origin every frame, so the same side always faces the
                 // Earth.

@@ -258,7 +258,7 @@ namespace HLSLBluePlanet
 
             ORBITING_POINT targetOrbitingBody = ORBITING_POINT.EARTH;
             LOOKAT_POINT targetLookAtBody = LOOKAT_POINT.CURRENT_BODY;
-            TV_3DVECTOR satelliteOffset, focalOffset, cameraOffset, cameraPosition;
+            TV_3DVECTOR satelliteOffset, focalOffset, cameraOffset, moonPosition;
             TV_2DVECTOR sun2Dpos = new TV_2DVECTOR();
 
             while (loopAlive && !_haltLoop)
@@ -279,10 +279,10 @@ namespace HLSLBluePlanet
 
                 moonAlpha += (1.0f/200.0f) * elapsed;
                 moonBeta = (float)Math.Cos(math.Deg2Rad(moonAlpha)) * 23;
-                // The Moon circles the origin at radius 1506. cameraPosition holds the Moon's
-                // position, not the camera's, and is reused below as the orbit or look-at centre.
-                cameraPosition = math.MoveAroundPoint(new TV_3DVECTOR(0, 0, 0), 1506.0f, moonAlpha, moonBeta);
-                moon.SetPosition(cameraPosition.x, cameraPosition.y, cameraPosition.z);
+                // The Moon circles the origin at radius 1506. moonPosition is reused below as the
+                // orbit or look-at centre.
+                moonPosition = math.MoveAroundPoint(new TV_3DVECTOR(0, 0, 0), 1506.0f, moonAlpha, moonBeta);
+                moon.SetPosition(moonPosition.x, moonPosition.y, moonPosition.z);
                 // Turns the Moon toward the origin every frame, so the same side always faces the
                 // Earth.
                 moon.LookAtPoint(new TV_3DVECTOR(0, 0, 0));
@@ -336,11 +336,11 @@ namespace HLSLBluePlanet
                 // it looks at. Either one is the Moon's position or the origin.
                 if (targetOrbitingBody == ORBITING_POINT.MOON)
                 {
-                    satelliteOffset = cameraPosition;
+                    satelliteOffset = moonPosition;
                     distanceMax = 0.5f;
                     if (targetLookAtBody == LOOKAT_POINT.CURRENT_BODY)
                     {
-                        focalOffset = cameraPosition;
+                        focalOffset = moonPosition;
                     }
                     else
                     {
@@ -353,7 +353,7 @@ namespace HLSLBluePlanet
                     satelliteOffset = new TV_3DVECTOR();
                     if (targetLookAtBody == LOOKAT_POINT.MOON)
                     {
-                        focalOffset = cameraPosition;
+                        focalOffset = moonPosition;
                     }
                     else
                     {

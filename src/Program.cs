@@ -246,8 +246,8 @@ namespace HLSLBluePlanet
                 game.picViewport.Image = null;
             }
 
-            // boolean only receives the mouse-button states, which are ignored.
-            bool loopAlive = true, boolean = false, orbiting = true;
+            // mouseButton only receives the mouse-button states, which are ignored.
+            bool loopAlive = true, mouseButton = false, orbiting = true;
             int mouseX = 0, mouseY = 0, mouseZ = 0;
             // distanceMax scales wheel zoom per body. For example, a wheel delta of 120 moves the
             // camera 1.2 × 4 = 4.8 units around the Earth but 0.6 units around the Moon.
@@ -361,7 +361,7 @@ namespace HLSLBluePlanet
                     }
                 }
 
-                input.GetMouseState(ref mouseX, ref mouseY, ref boolean, ref boolean, ref boolean, ref boolean, ref mouseZ);
+                input.GetMouseState(ref mouseX, ref mouseY, ref mouseButton, ref mouseButton, ref mouseButton, ref mouseButton, ref mouseZ);
                 distance += ((mouseZ / 100f) * distanceMax);
 
                 if (orbiting)

@@ -249,9 +249,9 @@ namespace HLSLBluePlanet
             // mouseButton only receives the mouse-button states, which are ignored.
             bool loopAlive = true, mouseButton = false, orbiting = true;
             int mouseX = 0, mouseY = 0, mouseZ = 0;
-            // distanceMax scales wheel zoom per body. For example, a wheel delta of 120 moves the
+            // zoomScale sets the wheel zoom per body. For example, a wheel delta of 120 moves the
             // camera 1.2 × 4 = 4.8 units around the Earth but 0.6 units around the Moon.
-            float alpha = 0, beta = 0, distance = 250.0f, distanceMax = 4.0f;
+            float alpha = 0, beta = 0, distance = 250.0f, zoomScale = 4.0f;
             int white = globals.RGBA(0.5f, 0.5f, 0.4875f, 1f);
 
             float moonAlpha = 0, moonBeta = 0;
@@ -337,7 +337,7 @@ namespace HLSLBluePlanet
                 if (targetOrbitingBody == ORBITING_POINT.MOON)
                 {
                     satelliteOffset = moonPosition;
-                    distanceMax = 0.5f;
+                    zoomScale = 0.5f;
                     if (targetLookAtBody == LOOKAT_POINT.CURRENT_BODY)
                     {
                         focalOffset = moonPosition;
@@ -349,7 +349,7 @@ namespace HLSLBluePlanet
                 }
                 else
                 {
-                    distanceMax = 4.0f;
+                    zoomScale = 4.0f;
                     satelliteOffset = new TV_3DVECTOR();
                     if (targetLookAtBody == LOOKAT_POINT.MOON)
                     {
@@ -362,7 +362,7 @@ namespace HLSLBluePlanet
                 }
 
                 input.GetMouseState(ref mouseX, ref mouseY, ref mouseButton, ref mouseButton, ref mouseButton, ref mouseButton, ref mouseZ);
-                distance += ((mouseZ / 100f) * distanceMax);
+                distance += ((mouseZ / 100f) * zoomScale);
 
                 if (orbiting)
                 {

@@ -252,7 +252,7 @@ namespace HLSLBluePlanet
             // zoomScale sets the wheel zoom per body. For example, a wheel delta of 120 moves the
             // camera 1.2 × 4 = 4.8 units around the Earth but 0.6 units around the Moon.
             float alpha = 0, beta = 0, distance = 250.0f, zoomScale = 4.0f;
-            int white = globals.RGBA(0.5f, 0.5f, 0.4875f, 1f);
+            int flareColor = globals.RGBA(0.5f, 0.5f, 0.4875f, 1f);
 
             float moonAlpha = 0, moonBeta = 0;
 
@@ -423,7 +423,7 @@ namespace HLSLBluePlanet
                         screen.Draw_Texture(globals.GetTex("SunGlow"),
                                             sun2Dpos.x - 128, sun2Dpos.y - 128,
                                             sun2Dpos.x + 128, sun2Dpos.y + 128,
-                                            white, white, white, white);
+                                            flareColor, flareColor, flareColor, flareColor);
                     }
                 }
 

@@ -51,9 +51,8 @@ namespace HLSLBluePlanet
             Settings settings = ig.Settings;
             #region Settings
 
-            bool quitCalled = ig.HasQuit;
             // If the user quit, return before any engine, window or device is created.
-            if (quitCalled)
+            if (ig.HasQuit)
             {
                 return;
             }

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 
 namespace HLSLBluePlanet {
 	public partial class InfoGetter : Form {
-		private Boolean _closed = true ;
+		private Boolean _hasQuit = true ;
 		private Settings _settings ;
 
 		public InfoGetter() {
@@ -24,7 +24,7 @@ namespace HLSLBluePlanet {
 				Close() ;
 				// Set only here, so HasQuit stays true whenever the dialog is closed any way other
 				// than Proceed.
-				_closed = false ;
+				_hasQuit = false ;
 			} ;
 		}
 
@@ -106,6 +106,6 @@ namespace HLSLBluePlanet {
 		}
 
 		public Settings Settings { get { return _settings ; } }
-		public Boolean HasQuit { get { return _closed ; } }
+		public Boolean HasQuit { get { return _hasQuit ; } }
 	}
 }
